@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class screenshot : MonoBehaviour {
+
+    int pic = 0;
+
+    void Update () {
+	
+	    if(Input.GetKeyDown(KeyCode.Space)){
+            ScreenCapture.CaptureScreenshot("/Users/bravaria/Documents/Me/unity/SCREENS/tennischess/screens/"+pic.ToString()+".png");
+            // Increments after each capture so every screenshot gets its own numbered file.
+            pic++;
+        }
+	}
+}
