@@ -12,7 +12,7 @@ namespace UnityEngine {
 		public static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		public static string scene;
 		public static readonly List<GameObject> objects = new List<GameObject>();
-		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+		public static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal static string pending;
 		internal static int frameCount;
