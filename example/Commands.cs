@@ -125,6 +125,10 @@ public static class Commands {
 				continue;
 			}
 			string line = go.name + " " + go.transform.position;
+			Vector3 turned = go.transform.rotation.eulerAngles;
+			if(turned.x != 0f || turned.y != 0f || turned.z != 0f) {
+				line += " turned " + turned;
+			}
 			Text text = go.GetComponent<Text>();
 			if(text != null && text.enabled && !string.IsNullOrEmpty(text.text)) {
 				line += " \"" + text.text.Replace("\n", "\\n") + "\"";

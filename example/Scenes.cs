@@ -199,6 +199,8 @@ public static class Scenes {
 		game._racquetTrans = Make("_racquetTrans", 1f, 0f, -20f).transform;
 		game._racquetTransBlack = Make("_racquetTransBlack", 1f, 0f, -20f).transform;
 		Fill(game, ("soundHits", 3), ("gameText", 5), ("skillTexts", 4));
+		// The ace banner shows with the score panel.
+		Attach(game.scoreText.transform.parent, game.aceText);
 		game.aiSkillOb.SetActive(false);
 		game.aceText.gameObject.SetActive(false);
 		game.finishText.gameObject.SetActive(false);

@@ -10,13 +10,11 @@ namespace UnityEngine {
 		public Transform transform;
 	}
 
-	public class Collider : Component {
+	public abstract class Collider : Component {
 		public bool enabled = true;
 
 		// The collider's top over world x z, or null when its footprint does not hold that point.
-		internal virtual float? TopAt(float x, float z) {
-			return null;
-		}
+		internal abstract float? TopAt(float x, float z);
 	}
 
 	public class SphereCollider : Collider {

@@ -88,7 +88,6 @@ namespace UnityEngine {
 				go.isDestroyed = true;
 			}
 			Sweep();
-			coroutines.Clear();
 			Input.touches.Clear();
 			Input.keys.Clear();
 			Time.now = 0;
