@@ -495,6 +495,7 @@ public class menuPlayScript : MonoBehaviour
 	IEnumerator OpenFacebookPage()
 	{
 		isLooking = true;
+		leftApp = false;
 		//LOOKS TO APP	
 		Application.OpenURL ("fb://page/000000000000000");
 

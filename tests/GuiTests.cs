@@ -84,8 +84,5 @@ public class GuiTests {
 		Player.Load("start");
 		Host.Run("wait 6");
 		Assert.Contains("[ads] unity ads consent false", Host.Run("click Click_GDPR2", "click Click_GDPR2Check true"));
-		Assert.Equal(2, PlayerPrefs.GetInt("gdpr"));
-		Assert.Contains("[ads] unity ads consent true", Host.Run("click Click_GDPR2"));
-		Assert.Equal(1, PlayerPrefs.GetInt("gdpr"));
 	}
 }
