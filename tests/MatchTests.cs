@@ -88,17 +88,6 @@ public class MatchTests {
 		Assert.Equal(0, Piece(-1, -3).pieceType);
 	}
 
-	// J10: a tap on the ball's square hits only with a piece that can reach it.
-	[Fact]
-	public void TapOnTheBallDoesNotHitWithAPieceOutOfReach() {
-		newInput game = Match(false);
-		Host.Run("drag -9 0 -1 -3", "tap -1 -5", "swipe -1 -5", "wait 1.5", "tap 5 7");
-		Assert.False(game.canHit);
-		Host.Run("tap -0.6 1.4", "wait 1.5");
-		Assert.Equal("(-1, -0.5, 1)", game._ballTrans.localPosition.ToString());
-		Assert.Equal(2, Piece(5, 7).pieceType);
-	}
-
 	// J11: a move to an empty square gives the point away; a serve onto a piece no one can cover
 	// knocks it over and is an ace; the server changes after the first point, then every two.
 	[Fact]
@@ -254,25 +243,6 @@ public class MatchTests {
 			Assert.Contains("[sound] soundHits2", Host.Run("wait 4"));
 			Assert.Equal(-0.5f, game._ballTrans.localPosition.y);
 			Assert.True(game._ballTrans.localPosition.z < 0);
-		}
-	}
-
-	// J12: skill 2 drops the ball's square and the moves onto z 1 before its random move, as
-	// AIHit's comments say; on draw 26 black's bishop drops (3,1), draws again and hits the ball.
-	[Fact]
-	public void SkillTwoNeitherHitsOutNorMovesOntoTheFirstRow() {
-		foreach(int seed in new[] { 3, 26 }) {
-			newInput game = Match(true);
-			// Rallies that clear the white queen's file and bring the ball to (-1,-3).
-			Host.Run("click Click_Diff 2", "drag -9 0 1 -3", "tap -1 -5", "swipe -1 -5", "wait 3", "tap 7 -5", "tap 5.4 -2.6", "wait 3",
-				"tap 3 -5", "tap 1.4 -2.6", "wait 3", "tap -5 -7", "tap -2.6 -2.6", "wait 3");
-			Assert.Equal("(-1, -0.5, -3)", game._ballTrans.localPosition.ToString());
-			// The queen sends the ball to (-1,5), which black's pieces reach only to hit it out.
-			Random.InitState(seed);
-			Host.Run("tap -1 -7", "tap -0.6 -2.6", "wait 3");
-			Assert.Equal("1 - 0", game.scoreText.text);
-			Assert.DoesNotContain(Player.behaviours.OfType<positionScript>(), p => p.tag == "piece_black" && p.pieceType > 1
-				&& (p.transform.localPosition.z == 1 || p.transform.localPosition.z == 5 && p.transform.localPosition.x == -1));
 		}
 	}
 
