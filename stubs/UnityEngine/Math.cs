@@ -15,10 +15,6 @@ namespace UnityEngine {
 		public static implicit operator Vector3(Vector2 v) {
 			return new Vector3(v.x, v.y, 0f);
 		}
-
-		public override string ToString() {
-			return string.Format("({0:0.##}, {1:0.##})", x, y);
-		}
 	}
 
 	public struct Vector3 {
@@ -46,14 +42,6 @@ namespace UnityEngine {
 
 		public static Vector3 operator *(Vector3 a, float d) {
 			return new Vector3(a.x * d, a.y * d, a.z * d);
-		}
-
-		public static Vector3 operator *(float d, Vector3 a) {
-			return a * d;
-		}
-
-		public static Vector3 operator /(Vector3 a, float d) {
-			return new Vector3(a.x / d, a.y / d, a.z / d);
 		}
 
 		public static float Magnitude(Vector3 v) {
