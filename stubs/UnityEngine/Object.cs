@@ -6,20 +6,14 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
 	public class Object {
-		string _name;
-
-		public virtual string name {
-			get { return _name; }
-			set { _name = value; }
-		}
+		public string name;
 
 		internal virtual bool destroyed {
 			get { return false; }
 		}
 
 		public static void DontDestroyOnLoad(Object target) {
-			GameObject go = target as GameObject ?? ((Component)target).gameObject;
-			go.kept = true;
+			((GameObject)target).kept = true;
 		}
 
 		// As in Unity, a destroyed object compares equal to null.
@@ -130,11 +124,6 @@ namespace UnityEngine {
 
 		public string tag {
 			get { return gameObject.tag; }
-		}
-
-		public override string name {
-			get { return gameObject.name; }
-			set { gameObject.name = value; }
 		}
 
 		internal override bool destroyed {

@@ -7,7 +7,7 @@ using System.Reflection;
 
 namespace UnityEngine {
 	public static class Player {
-		public const float frameTime = 1f / 30f;
+		const float frameTime = 1f / 30f;
 
 		public static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		public static string scene;
