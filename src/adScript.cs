@@ -61,12 +61,13 @@ public class adScript : MonoBehaviour {
 	}
 	
 	public void Click_ShowAd() {
-		// If nothing is loaded, a fresh request starts and the failure screen shows a second
-		// later.
+		// If nothing is loaded, the unloaded ad is destroyed, a fresh request starts and the
+		// failure screen shows a second later.
 		if(pageAd.IsLoaded()) {
 			pageAd.Show();
 		} else {
 			Debug.Log("No ad found");
+			pageAd.Destroy();
 			LoadPageAd();
 			
 			if(!isAnimating) {

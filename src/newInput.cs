@@ -382,13 +382,13 @@ using System.Collections.Generic;
 										break;
 									}
 								}
-								// When the tap falls on the ball square, the loop hits the ball,
-								// whatever the index. When it falls on another reachable square,
+								// When the tap falls on the ball square and the piece can reach it,
+								// the loop hits the ball. When it falls on another reachable square,
 								// the piece moves there with isLoser set, which gives the point to
 								// the other side.
 								if(!isBallMove && pieceSelect != null && !isBallReset){
 									for(int i = 0; i < pieceSelect.GetComponent<positionScript>().pieceMoveSquares.Count; i++){
-										if(posX == _ballTrans.localPosition.x && posY == _ballTrans.localPosition.z && !isMoving){
+										if(posX == _ballTrans.localPosition.x && posY == _ballTrans.localPosition.z && canHit && !isMoving){
 											StartCoroutine(MovePiece(_ballTrans.localPosition,pieceSelect.GetComponent<positionScript>().pieceType,true));
 											break;
 										}else if(posX == pieceSelect.GetComponent<positionScript>().pieceMoveSquares[i].x && posY == pieceSelect.GetComponent<positionScript>().pieceMoveSquares[i].z){
@@ -424,7 +424,7 @@ using System.Collections.Generic;
 								// Unlike the white branch, this check does not test isBallMove.
 								if(pieceSelect != null && !isBallReset){
 									for(int i = 0; i < pieceSelect.GetComponent<positionScript>().pieceMoveSquares.Count; i++){
-										if(posX == _ballTrans.localPosition.x && posY == _ballTrans.localPosition.z && !isMoving){
+										if(posX == _ballTrans.localPosition.x && posY == _ballTrans.localPosition.z && canHit && !isMoving){
 											StartCoroutine(MovePiece(_ballTrans.localPosition,pieceSelect.GetComponent<positionScript>().pieceType,true));
 											break;
 										}else if(posX == pieceSelect.GetComponent<positionScript>().pieceMoveSquares[i].x && posY == pieceSelect.GetComponent<positionScript>().pieceMoveSquares[i].z){
@@ -789,9 +789,8 @@ using System.Collections.Generic;
 		}
 	
 		IEnumerator ScoreBoard(){
-			// Points scored while isServe is still set come from the serve itself, so the ace
-			// banner is shown.
-			if(isServe && !isGameOver){
+			// A point that the serve itself wins, unreturned, shows the ace banner.
+			if(isServe && isWinner && !isLoser && !isGameOver){
 				aceText.gameObject.SetActive(true);
 			}else{
 				aceText.gameObject.SetActive(false);
@@ -904,6 +903,7 @@ using System.Collections.Generic;
 							if(hitPos.x <= 7 && hitPos.x >= -7 && hitPos.z <= -1 && hitPos.z >= -7){
 								canReturn = false;
 								foreach(GameObject pc in whiteList){
+									pc.GetComponent<positionScript>().PieceTapWhite();
 									for(int j = 0; j < pc.GetComponent<positionScript>().pieceMoveSquares.Count; j++){
 										moveSquares[j].transform.localPosition = pc.GetComponent<positionScript>().pieceMoveSquares[j];
 										if(moveSquares[j].transform.localPosition.x == hitPos.x && moveSquares[j].transform.localPosition.z == hitPos.z){
@@ -979,6 +979,7 @@ using System.Collections.Generic;
 							if(aiSkillLevel > 0){
 								canReturn = false;
 								foreach(GameObject pc in whiteList){
+									pc.GetComponent<positionScript>().PieceTapWhite();
 									for(int j = 0; j < pc.GetComponent<positionScript>().pieceMoveSquares.Count; j++){
 										moveSquares[j].transform.localPosition = pc.GetComponent<positionScript>().pieceMoveSquares[j];
 										if(moveSquares[j].transform.localPosition.x == hitPos.x && moveSquares[j].transform.localPosition.z == hitPos.z){

@@ -74,10 +74,11 @@ public class MatchTests {
 		Host.Run("swipe -5 -7", "wait 1.5");
 		Assert.Equal("(-1, -0.5, 1)", game._ballTrans.localPosition.ToString());
 		Assert.Equal(2, Piece(-3, -3).pieceType);
-		// Black's turn: white's pieces no longer answer, nor does a swipe of a piece out of reach.
+		// Black's turn: white's pieces no longer answer, nor does a piece out of reach, by swipe
+		// or by a tap on the ball's square.
 		Host.Run("tap -1 -5");
 		Assert.Equal("(1, 3, -20)", game.selectLight.position.ToString());
-		Host.Run("tap 5 7", "swipe 5 7", "wait 1.5");
+		Host.Run("tap 5 7", "swipe 5 7", "wait 1.5", "tap -0.6 1.4", "wait 1.5");
 		Assert.Equal("(-1, -0.5, 1)", game._ballTrans.localPosition.ToString());
 		// A black pawn sends the ball 4 toward white.
 		Host.Run("tap -1 5", "tap -0.6 1.4", "wait 1.5");
@@ -218,9 +219,10 @@ public class MatchTests {
 			newInput game = Match(true);
 			Assert.Contains("[sound] click", Host.Run("click Click_Diff " + skill));
 			Assert.False(game.aiSkillOb.activeSelf);
-			// White's pawn on (3,-5) covers (3,-1), the one on (-1,-5) covers (-1,-1).
-			Host.Run("tap 3 -5", "drag -9 0 -1 -1", "tap -1 -5", "swipe -1 -5", "wait 3");
-			Assert.Equal(skill == 1 ? "(-5, -0.5, -1)" : "(3, -0.5, -1)", game._ballTrans.localPosition.ToString());
+			// White's pawn from (-1,-5) stands on (-1,-1) after its hit, and no white piece covers
+			// that square.
+			Host.Run("drag -9 0 -1 -1", "tap -1 -5", "swipe -1 -5", "wait 3");
+			Assert.Equal(skill == 1 ? "(-1, -0.5, -1)" : "(3, -0.5, -1)", game._ballTrans.localPosition.ToString());
 		}
 	}
 
